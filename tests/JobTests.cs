@@ -89,6 +89,7 @@ public class JobTests
 	public void UnlockPrompt ()
 	{
 		var panel = Menu ();
+		Item ("skin1").transform.position = new Vector3 (50, 0, 0);
 		Program.Tap ("lockButton");
 		var prompt = panel.Find ("bgImage");
 		Assert.Equal (Screen.height * 1.5f, prompt.localPosition.y);

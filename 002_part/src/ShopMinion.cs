@@ -173,7 +173,7 @@ public class ShopMinion:MonoBehaviour
 	{//включаем предупреждение, загрузить видосик?
 		if (!isUnlocked) {
 			CreateWarningWindow ();
-			StartCoroutine (MoveOverSeconds (warningWindow, new Vector3 (transform.position.x, 0, transform.position.z), 0.3f));
+			StartCoroutine (MoveOverSeconds (warningWindow, new Vector3 (0, 0, warningWindow.transform.localPosition.z), 0.3f));
 		}
 	}
 
@@ -187,6 +187,9 @@ public class ShopMinion:MonoBehaviour
 			moveMe.transform.localPosition = Vector3.Lerp (startPosition, end, (elapsedTime / seconds));
 			elapsedTime += Time.deltaTime;
 			yield return new WaitForEndOfFrame ();
+			if (moveMe == null) {
+				yield break;
+			}
 		}
 		moveMe.transform.localPosition = end;
 	}

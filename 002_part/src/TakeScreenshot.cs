@@ -60,6 +60,7 @@ public class TakeScreenshot
 		Color[] colors = originScreenshot.GetPixels ((int)newSize.x, (int)newSize.y, (int)newSize.width, (int)newSize.height);
 		modifiedScreenshot.SetPixels (colors);
 		modifiedScreenshot.Apply (false);
+		UnityEngine.Object.Destroy (originScreenshot);
 		return modifiedScreenshot;
 	}
 
@@ -101,6 +102,7 @@ public class TakeScreenshot
 			}
 
 			uploadForm.AddBinaryData (fieldName, bytes, fieldName + "." + extension, contentType);
+			UnityEngine.Object.Destroy (screenshot);
 		}
 	}
 }

@@ -30,7 +30,7 @@ public class ShopMinion:MonoBehaviour
 		lockButton = null;
 		// Start needs a ShopComponent in the scene to supply the locked sprite.
 		lockedSprite = FindObjectOfType <ShopComponent> ().lockedSprite;
-		parentPanel = transform.gameObject.transform.parent;
+		parentPanel = transform.parent;
 		// Names are PlayerPrefs keys, so items that share a name share one lock state.
 		myName = this.gameObject.name;
 		GetContentState ();
@@ -48,8 +48,8 @@ public class ShopMinion:MonoBehaviour
 		rt.anchorMin = myRt.anchorMin;
 		rt.anchorMax = myRt.anchorMax;
 		rt.sizeDelta = myRt.sizeDelta;
-		var nig = lockbuttonGo.AddComponent <Image> ();
-		nig.sprite = lockedSprite;
+		var lockImage = lockbuttonGo.AddComponent <Image> ();
+		lockImage.sprite = lockedSprite;
 		lockbuttonGo.transform.position = gameObject.transform.position;
 		lockButton = lockbuttonGo.AddComponent <Button> ();
 		lockButton.onClick.AddListener (PressTheButton);
@@ -60,29 +60,29 @@ public class ShopMinion:MonoBehaviour
 		var parentGo = new GameObject ("bgImage");
 		parentGo.transform.SetParent (parentPanel);
 		parentGo.transform.localScale = new Vector3 (1, 1, 1);
-		var trr = parentGo.AddComponent <RectTransform> ();
+		var bgRt = parentGo.AddComponent <RectTransform> ();
 		// The prompt starts 1.5 screen heights up, and PressTheButton slides it down over 0.3
 		// seconds.
-		trr.transform.localPosition = new Vector3 (0, Screen.height * 1.5f, parentPanel.transform.position.z);
+		bgRt.transform.localPosition = new Vector3 (0, Screen.height * 1.5f, parentPanel.position.z);
 		// This large transparent button catches taps outside the window and closes the prompt like
 		// NO.
-		trr.sizeDelta = new Vector2 (2000, 2000);
+		bgRt.sizeDelta = new Vector2 (2000, 2000);
 		var bgImage = parentGo.AddComponent <Image> ();
 		bgImage.color = new Color32 (255, 255, 255, 0);
 		var bgButton = parentGo.AddComponent <Button> ();
 		bgButton.onClick.AddListener (PressNO);
 
-		var warindowGo = new GameObject ("window");
-		warindowGo.transform.SetParent (parentGo.transform);
-		warindowGo.transform.localScale = new Vector3 (1, 1, 1);
-		var wrt = warindowGo.AddComponent <RectTransform> ();
+		var windowGo = new GameObject ("window");
+		windowGo.transform.SetParent (parentGo.transform);
+		windowGo.transform.localScale = new Vector3 (1, 1, 1);
+		var wrt = windowGo.AddComponent <RectTransform> ();
 		wrt.transform.localPosition = new Vector3 (0, 38);
 		wrt.sizeDelta = new Vector2 (502, 293);
-		var warIg = warindowGo.AddComponent <Image> ();
-		warIg.color = new Color32 (0, 0, 0, 160);
+		var windowImg = windowGo.AddComponent <Image> ();
+		windowImg.color = new Color32 (0, 0, 0, 160);
 
 		var warTextGo = new GameObject ("windowText");
-		warTextGo.transform.SetParent (warindowGo.transform);
+		warTextGo.transform.SetParent (windowGo.transform);
 		warTextGo.transform.localScale = new Vector3 (1, 1, 1);
 		var warTrt = warTextGo.AddComponent <RectTransform> ();
 		warTrt.transform.localPosition = new Vector3 (5, 63);
@@ -97,7 +97,7 @@ public class ShopMinion:MonoBehaviour
 		warText.color = Color.white;
 
 		var noButtonGo = new GameObject ("NOButton");
-		noButtonGo.transform.SetParent (warindowGo.transform);
+		noButtonGo.transform.SetParent (windowGo.transform);
 		noButtonGo.transform.localScale = new Vector3 (1, 1, 1);
 		var noRt = noButtonGo.AddComponent <RectTransform> ();
 		noRt.transform.localPosition = new Vector3 (-103, -70);
@@ -123,7 +123,7 @@ public class ShopMinion:MonoBehaviour
 		noText.color = Color.black;
 
 		var yesButtonGo = new GameObject ("yesButton");
-		yesButtonGo.transform.SetParent (warindowGo.transform);
+		yesButtonGo.transform.SetParent (windowGo.transform);
 		yesButtonGo.transform.localScale = new Vector3 (1, 1, 1);
 		var yesRt = yesButtonGo.AddComponent <RectTransform> ();
 		yesRt.transform.localPosition = new Vector3 (110, -65);
@@ -203,7 +203,7 @@ public class ShopMinion:MonoBehaviour
 			PlayerPrefs.SetInt (myName, isUnlocked ? 1 : 0);
 			PlayerPrefs.Save ();
 		}
-		isUnlocked = PlayerPrefs.GetInt (myName) == 0 ? false : true;
+		isUnlocked = PlayerPrefs.GetInt (myName) != 0;
 
 		SeeImageState ();
 	}

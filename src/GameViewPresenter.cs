@@ -20,8 +20,7 @@ public class GameViewPresenter:BaseViewPresenter
 	void SetPrefs ()
 	{
 		// scenePrefsIndex must be a valid index into MyMaterials.
-		var mat = MyMaterials [AppModel.Instance.scenePrefsIndex];
-		TargetGo.GetComponent<MeshRenderer> ().material = mat;
+		TargetGo.GetComponent<MeshRenderer> ().material = MyMaterials [AppModel.Instance.scenePrefsIndex];
 	}
 
 	void Update () {

@@ -1,4 +1,4 @@
-// A test a job of shared/JOBS.md, in one class: the engine's state is static.
+// The game's tests, in one class: the engine's state is static.
 using System;
 using System.IO;
 using System.Linq;
@@ -9,9 +9,9 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class JobTests
+public class GameTests
 {
-	public JobTests ()
+	public GameTests ()
 	{
 		PlayerPrefs.DeleteAll ();
 		Time.time = 0;
